@@ -84,7 +84,7 @@ public static class Program
         controller.spriteRenderer = player.AddComponent<SpriteRenderer>();
         controller.animator = player.AddComponent<Animator>();
         player.AddComponent<Rigidbody2D>();
-        player.AddComponent<Collider>();
+        player.AddComponent<Collider2D>();
         controller.audioSrc = player.AddComponent<AudioSource>();
         controller.LongPressActionSound = new AudioClip { name = "LongPress" };
         controller.ShortPressActionSound = new AudioClip { name = "ShortPress" };
@@ -99,7 +99,7 @@ public static class Program
         GameObject door = new GameObject("Door");
         door.transform.position = new Vector3(4f, 0f, 0f);
         door.AddComponent<DoorDetector>();
-        door.AddComponent<Collider>().isTrigger = true;
+        door.AddComponent<Collider2D>().isTrigger = true;
 
         GameObject timer = new GameObject("Timer");
         timer.AddComponent<TimeDisplay>().timeText = timer.AddComponent<TextMeshProUGUI>();

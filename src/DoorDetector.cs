@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tracks whether a "Player"-tagged collider is inside this object's 3D trigger. OpenDoor only logs
+/// Tracks whether a "Player"-tagged collider is inside this object's 2D trigger. OpenDoor only logs
 /// while it is.
 /// </summary>
 public class DoorDetector : MonoBehaviour
@@ -11,7 +11,7 @@ public class DoorDetector : MonoBehaviour
     /// </summary>
     private bool playerInRange;
 
-    private void OnTriggerEnter(Collider other)
+    private void OnTriggerEnter2D(Collider2D other)
     {
         if (other.CompareTag("Player"))
         {
@@ -20,7 +20,7 @@ public class DoorDetector : MonoBehaviour
         }
     }
 
-    private void OnTriggerExit(Collider other)
+    private void OnTriggerExit2D(Collider2D other)
     {
         if (other.CompareTag("Player"))
         {

@@ -128,9 +128,9 @@ public class PlayerController : MonoBehaviour
 
     private void PushBlock(GameObject block)
     {
-        // Pushes along the transform's right. flipX does not change it, so the push direction
-        // ignores facing.
-        Vector3 direction = transform.right;
+        // Pushes the way the player faces: along the transform's right, or against it when the
+        // sprite is flipped to face left.
+        Vector3 direction = spriteRenderer.flipX ? -transform.right : transform.right;
         // Each pushed block must have a Rigidbody2D.
         block.GetComponent<Rigidbody2D>().AddForce(direction * pushForce, ForceMode2D.Impulse);
     }

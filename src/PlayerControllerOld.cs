@@ -125,8 +125,9 @@ public class PlayerControllerOld : MonoBehaviour
 
     private void PushBlock(GameObject block)
     {
-        // Pushes along the transform's right. flipX does not change it.
-        Vector3 direction = transform.right;
+        // Pushes the way the player faces: along the transform's right, or against it when the
+        // sprite is flipped to face left.
+        Vector3 direction = spriteRenderer.flipX ? -transform.right : transform.right;
         // Each pushed block must have a Rigidbody2D.
         block.GetComponent<Rigidbody2D>().AddForce(direction * pushForce, ForceMode2D.Impulse);
     }

@@ -16,10 +16,10 @@ public class TMPExtensions : MonoBehaviour
     public string ToUTF32(string input)
     {
         string output = input;
-        Regex pattern = new Regex("\\\\u[a-zA-Z0-9]*");
+        Regex pattern = new Regex("\\\\u[0-9a-fA-F]{0,5}");
         while (output.Contains("\\u"))
         {
-            output = pattern.Replace(output, "\\U000" + output.Substring(output.IndexOf("\\u", StringComparison.Ordinal) + 2, 5), 1);
+            output = pattern.Replace(output, match => "\\U" + match.Value.Substring(2).PadLeft(8, '0'), 1);
         }
         return output;
     }

@@ -310,6 +310,7 @@ public class JobTests
         extensions.SetTextWithFixedEmojis("Locked \\u1F512");
         Assert.Equal("Locked \\U0001F512", Find<TMP_Text>("Lock").text);
         Assert.Equal("No escape", extensions.ToUTF32("No escape"));
+        Assert.Equal("Caf\\U000000e9, caf\\U000000e9", extensions.ToUTF32("Caf\\u00e9, caf\\u00e9"));
     }
 
     [Fact]

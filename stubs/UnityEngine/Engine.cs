@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         // Every object of the loaded scenes, inactive ones included.
         public static readonly List<GameObject> objects = new List<GameObject>();
-        private static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        private static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         // One frame of the given real time: pending loads, Start, Update, coroutines, bodies,
         // animators, then triggers.
@@ -53,16 +53,16 @@ namespace UnityEngine
 
         private static void CheckTriggers()
         {
-            Collider[] colliders = Live<Collider>();
+            Collider2D[] colliders = Live<Collider2D>();
             for (int i = 0; i < colliders.Length; i++)
             {
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
-                    Collider a = colliders[i], b = colliders[j];
+                    Collider2D a = colliders[i], b = colliders[j];
                     bool overlaps = (a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b);
                     if (overlaps != touching.Contains((a, b)))
                     {
-                        string message = overlaps ? "OnTriggerEnter" : "OnTriggerExit";
+                        string message = overlaps ? "OnTriggerEnter2D" : "OnTriggerExit2D";
                         if (overlaps)
                         {
                             touching.Add((a, b));

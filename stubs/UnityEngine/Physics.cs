@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine: 2D bodies that move by their velocity, with no
-// gravity and no collision response; box colliders in 2D and 3D; overlap, raycast and triggers.
+// gravity and no collision response; 2D box colliders; overlap, raycast and triggers.
 using System;
 using System.Linq;
 
@@ -27,23 +27,16 @@ namespace UnityEngine
         }
     }
 
-    // An axis-aligned box centred on its object, as is the 3D one.
+    // An axis-aligned box centred on its object.
     public class Collider2D : Component
     {
         public Vector2 size = new Vector2(1f, 1f);
-    }
-
-    public class Collider : Component
-    {
-        public Vector3 size = new Vector3(1f, 1f, 1f);
         public bool isTrigger;
 
-        internal bool Overlaps(Collider other)
+        internal bool Overlaps(Collider2D other)
         {
             Vector3 a = transform.position, b = other.transform.position;
-            return Math.Abs(a.x - b.x) * 2f < size.x + other.size.x
-                && Math.Abs(a.y - b.y) * 2f < size.y + other.size.y
-                && Math.Abs(a.z - b.z) * 2f < size.z + other.size.z;
+            return Math.Abs(a.x - b.x) * 2f < size.x + other.size.x && Math.Abs(a.y - b.y) * 2f < size.y + other.size.y;
         }
     }
 

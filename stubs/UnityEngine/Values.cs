@@ -31,6 +31,7 @@ namespace UnityEngine
         }
 
         public static Vector3 operator *(Vector3 v, float f) => new Vector3(v.x * f, v.y * f, v.z * f);
+        public static Vector3 operator -(Vector3 v) => new Vector3(-v.x, -v.y, -v.z);
 
         public override string ToString() => string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z);
     }
