@@ -59,7 +59,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    bool overlaps = (a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b);
+                    bool overlaps = (a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b.transform.position, b.size);
                     if (overlaps != touching.Contains((a, b)))
                     {
                         string message = overlaps ? "OnTriggerEnter2D" : "OnTriggerExit2D";

@@ -33,10 +33,11 @@ namespace UnityEngine
         public Vector2 size = new Vector2(1f, 1f);
         public bool isTrigger;
 
-        internal bool Overlaps(Collider2D other)
+        // Whether this box meets the box of that size centred at point.
+        internal bool Overlaps(Vector2 point, Vector2 boxSize)
         {
-            Vector3 a = transform.position, b = other.transform.position;
-            return Math.Abs(a.x - b.x) * 2f < size.x + other.size.x && Math.Abs(a.y - b.y) * 2f < size.y + other.size.y;
+            Vector3 a = transform.position;
+            return Math.Abs(a.x - point.x) * 2f < size.x + boxSize.x && Math.Abs(a.y - point.y) * 2f < size.y + boxSize.y;
         }
     }
 
@@ -59,9 +60,7 @@ namespace UnityEngine
         // The angle is always 0 here.
         public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle)
         {
-            return Engine.Live<Collider2D>().Where(c =>
-                Math.Abs(c.transform.position.x - point.x) * 2f < c.size.x + size.x
-                && Math.Abs(c.transform.position.y - point.y) * 2f < c.size.y + size.y).ToArray();
+            return Engine.Live<Collider2D>().Where(c => c.Overlaps(point, size)).ToArray();
         }
 
         // The first collider on a layer in the mask that the segment meets; direction has length 1.
