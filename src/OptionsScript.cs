@@ -38,8 +38,7 @@ public class OptionsScript : MonoBehaviour
     private void PopulateQualityDropdown()
     {
         qualityDropdown.ClearOptions();
-        string[] qualityNames = QualitySettings.names;
-        qualityDropdown.AddOptions(new List<string>(qualityNames));
+        qualityDropdown.AddOptions(new List<string>(QualitySettings.names));
         // Relies on the dropdown order matching QualitySettings.names, so the option index equals
         // the level.
         qualityDropdown.value = QualitySettings.GetQualityLevel();

@@ -8,8 +8,7 @@ public class TMPExtensions : MonoBehaviour
 
     public void SetTextWithFixedEmojis(string text)
     {
-        string converted = ToUTF32(text);
-        myTMPText.text = converted;
+        myTMPText.text = ToUTF32(text);
     }
 
     public string ToUTF32(string input)
