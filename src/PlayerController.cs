@@ -19,7 +19,7 @@ public class PlayerController : MonoBehaviour
     public Animator animator;
     public GameObject InteractCircle;
     public float interactHoldTimeAmount;
-    private float interactHoldTimer;
+    private float interactHoldStartTime;
     private bool isInteracting;
     public AudioSource audioSrc;
     public AudioClip LongPressActionSound;
@@ -68,18 +68,17 @@ public class PlayerController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Space))
         {
             isInteracting = true;
-            // Stores the press start time, not an elapsed value.
-            interactHoldTimer = Time.time;
+            interactHoldStartTime = Time.time;
         }
 
         if (isInteracting)
         {
             // The ring fills over the first second of holding. For example, 0.4 s held gives fill
             // 0.4, and anything past 1 s stays at 1.
-            InteractCircle.GetComponent<InteractCircleController>().fillAmount = Mathf.Clamp01(Time.time - interactHoldTimer);
+            InteractCircle.GetComponent<InteractCircleController>().fillAmount = Mathf.Clamp01(Time.time - interactHoldStartTime);
             if (Input.GetKeyUp(KeyCode.Space))
             {
-                float holdDuration = Time.time - interactHoldTimer;
+                float holdDuration = Time.time - interactHoldStartTime;
                 InteractCircle.GetComponent<InteractCircleController>().fillAmount = 0f;
                 // The threshold is independent of the ring. With interactHoldTimeAmount = 2, the
                 // ring is full at 1 s but a long hold needs 2 s.

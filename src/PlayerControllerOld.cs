@@ -18,7 +18,7 @@ public class PlayerControllerOld : MonoBehaviour
     public Animator animator;
     public GameObject InteractCircle;
     public float interactHoldTimeAmount;
-    private float interactHoldTimer;
+    private float interactHoldStartTime;
     private bool isInteracting;
     public AudioSource audioSrc;
     public AudioClip LongPressActionSound;
@@ -66,17 +66,17 @@ public class PlayerControllerOld : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Space))
         {
             isInteracting = true;
-            interactHoldTimer = Time.time;
+            interactHoldStartTime = Time.time;
         }
 
         if (isInteracting)
         {
             // The ring fills over the first second of holding, for example 0.4 s gives 0.4. It
             // stays at 1 after that.
-            InteractCircle.GetComponent<InteractCircleController>().fillAmount = Mathf.Clamp01(Time.time - interactHoldTimer);
+            InteractCircle.GetComponent<InteractCircleController>().fillAmount = Mathf.Clamp01(Time.time - interactHoldStartTime);
             if (Input.GetKeyUp(KeyCode.Space))
             {
-                float holdDuration = Time.time - interactHoldTimer;
+                float holdDuration = Time.time - interactHoldStartTime;
                 InteractCircle.GetComponent<InteractCircleController>().fillAmount = 0f;
                 // The long-hold threshold is separate from ring fill. Holding past 1 s fills the
                 // ring but may still count as short.
