@@ -12,14 +12,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test per job of shared/JOBS.md, then the branches the jobs rest on. Each test loads a fresh
+/// One test per thing the game does, then the branches those rest on. Each test loads a fresh
 /// scene of the start and steps the stand-in's frames.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     private readonly StringWriter log = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(log);
         Program.AddScenes();
